@@ -1,0 +1,10 @@
+namespace SplatterSystem
+{
+	public enum OrientationMode 
+	{
+		/// <summary>
+		/// Vertical is value zero, so it is the default.
+		/// </summary>
+		Vertical, Horizontal
+	}
+}

@@ -1,0 +1,10 @@
+namespace SplatterSystem
+{
+	public enum SettingsMode 
+	{
+		/// <summary>
+		/// Bitmap is value zero, so it is the default.
+		/// </summary>
+		Bitmap, Mesh
+	}
+}
