@@ -192,10 +192,10 @@ public class Letter : MonoBehaviour {
             Reset(false);
             if (word.LetterComplete(this, Score)) {
             }
-            com.zenverio.SoundManager.playSound("letter_correct", GameController.instance.GameSource, playInAllSceneScenarios:true, loop:false, volume:1, checkForDuplicate:true);
+            com.zenverio.SoundManager.playSound("letter_correct", GameController.instance.GameSource, randomPitch:true, loop:false, volume:1, cache:true);
             // FilledImage is not null-checked here, so a completed letter needs a child Image.
             FilledImage.color = DrawLine.RandomColor(1f,1f);
-            com.zenverio.SoundManager.playSound("sounds/letters/" + name, colliderAS, playInAllSceneScenarios:false, loop:false, volume:5, checkForDuplicate:true);
+            com.zenverio.SoundManager.playSound("sounds/letters/" + name, colliderAS, randomPitch:false, loop:false, volume:5, cache:true);
             if (strokeArrow != null){ strokeArrow.SetActive(false); }
             GameController.instance.splatManagerInk.Clear();
         }
@@ -313,7 +313,7 @@ public class Letter : MonoBehaviour {
     void OnCollisionEnter2D(Collision2D collision) {
         // don't do if velocities are low
         if (collision.relativeVelocity.magnitude > 5) {
-            com.zenverio.SoundManager.playSound("bounce", colliderAS, playInAllSceneScenarios:true, loop:false, volume:Mathf.Clamp(collision.relativeVelocity.magnitude/20f, 0f,1f), checkForDuplicate:true);
+            com.zenverio.SoundManager.playSound("bounce", colliderAS, randomPitch:true, loop:false, volume:Mathf.Clamp(collision.relativeVelocity.magnitude/20f, 0f,1f), cache:true);
             word.LetterCollision(this, collision);
         }
     }
