@@ -194,7 +194,7 @@ public static class Scenes
         AddButton("ClearPath", canvas, -650, 480, path.Clear);
 
         word.ChestPanel = Add<RectTransform>("ChestPanel", canvas).gameObject;
-        Chest chest = Add<Chest>("Chest", word.ChestPanel.transform);
+        Chest chest = Add<Chest>("Chest", word.ChestPanel.transform, 700, 250);
         chest.gameObject.AddComponent<BoxCollider2D>();
         chest.ChestAnimation = chest.gameObject.AddComponent<Animation>();
         chest.ChestAnimation.clip = new AnimationClip { name = "open", length = 1 };
