@@ -67,6 +67,8 @@ public static class Program
             for (Transform t = g.transform.parent; t != null; t = t.parent) depth++;
             string text = g.GetComponent<Text>()?.text, line = new string(' ', depth * 2) + g.name + " " + g.transform.position;
             if (!string.IsNullOrEmpty(text)) line += " \"" + text + "\"";
+            Sprite sprite = g.GetComponent<Image>()?.sprite;
+            if (sprite != null) line += " sprite " + sprite.name;
             Graphic graphic = g.GetComponent<Graphic>();
             if (graphic != null && graphic.enabled) line += " " + graphic.color;
             Button button = g.GetComponent<Button>();

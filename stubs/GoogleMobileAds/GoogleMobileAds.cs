@@ -49,16 +49,10 @@ namespace GoogleMobileAds.Api
             Debug.Log("banner shown " + adUnitId);
         }
 
-        public void Hide()
-        {
-            IsShowing = false;
-            Debug.Log("banner hidden " + adUnitId);
-        }
-
         public void Destroy()
         {
-            Hide();
-            IsLoaded = false;
+            IsShowing = IsLoaded = false;
+            Debug.Log("banner hidden " + adUnitId);
         }
     }
 }
