@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
@@ -54,8 +55,11 @@ public static class Scenes
     static GameObject Make(string name, Transform parent, params Type[] components)
     {
         var go = new GameObject(name, typeof(RectTransform));
-        if (parent == null) roots?.Add(go);
-        if (parent == null && roots != null) go.SetActive(false);
+        if (parent == null && roots != null)
+        {
+            roots.Add(go);
+            go.SetActive(false);
+        }
         go.transform.SetParent(parent, false);
         foreach (Type t in components.Where(t => t != typeof(RectTransform))) go.AddComponent(t);
         return go;
@@ -74,13 +78,21 @@ public static class Scenes
         return go;
     }
 
-    static Button AddButton(string name, Transform parent, float x, float y, Action onClick, string label = null)
+    static void AddButton(string name, Transform parent, float x, float y, UnityAction onClick)
     {
         Button b = Add<Button>(name, parent, x, y);
         b.gameObject.AddComponent<Image>();
-        if (onClick != null) b.onClick.AddListener(() => onClick());
-        if (label != null) Add<Text>("Text", b.transform).text = label;
-        return b;
+        b.onClick.AddListener(onClick);
+    }
+
+    /// <summary>A path button prefab, its rectTrans set as the editor would.</summary>
+    static PathButton PathButtonPrefab(string name)
+    {
+        PathButton button = Add<PathButton>(name, null);
+        Size(button.gameObject, 160, 160).AddComponent<Image>();
+        button.rectTrans = (RectTransform)button.transform;
+        Host.Prefab(button.gameObject);
+        return button;
     }
 
     static T AddStars<T>(string name, Transform parent, float x, float y) where T : Component
@@ -173,17 +185,11 @@ public static class Scenes
 
         Path path = game.path = Add<Path>("Path", canvas);
         path.content = Add<RectTransform>("Content", Add<RectTransform>("Viewport", path.transform, -Screen.width / 2).transform).gameObject;
-        path.PathButton = Add<PathButton>("PathButton", null);
-        Size(path.PathButton.gameObject, 160, 160).AddComponent<Image>();
-        path.PathButton.rectTrans = (RectTransform)path.PathButton.transform;
+        path.PathButton = PathButtonPrefab("PathButton");
         Add<Text>("Text", path.PathButton.transform);
         AddStars<StarBar>("StarBar", path.PathButton.transform, 0, -60);
-        path.ChestPrefab = Add<PathButton>("ChestButton", null);
-        Size(path.ChestPrefab.gameObject, 160, 160).AddComponent<Image>();
-        path.ChestPrefab.rectTrans = (RectTransform)path.ChestPrefab.transform;
+        path.ChestPrefab = PathButtonPrefab("ChestButton");
         path.ChestPrefab.onClick.AddListener(path.ChestPrefab.ChestTouch);
-        Host.Prefab(path.PathButton.gameObject);
-        Host.Prefab(path.ChestPrefab.gameObject);
 
         word.EndLevelContainer = Add<RectTransform>("EndLevel", canvas, 0, -350).gameObject;
         word.StarBarLarge = AddStars<StarBar>("StarBarLarge", word.EndLevelContainer.transform, 0, 100);
