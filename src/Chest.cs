@@ -6,6 +6,13 @@ public class Chest : MonoBehaviour
     public Animation ChestAnimation;
     public ParticleSystem particleSystem1, particleSystem2;
     public AudioSource audioSource;
+    Vector3 baseScale;
+
+    void Awake()
+    {
+        baseScale = transform.localScale;
+    }
+
     void Start()
     {
      
@@ -27,9 +34,10 @@ public class Chest : MonoBehaviour
             if (ChestAnimation != null)
                 ChestAnimation.Stop();
         });
+        // Reset the scale and angle first, because disabling or touching cancels the pulse and
+        // rocking mid-swing and the next swing is relative to wherever it stopped.
+        transform.localScale = baseScale;
         LeanTween.scale(this.gameObject, new Vector3(41.05f, 41.1f, 41), 0.3f).setLoopPingPong();
-        // Reset the angle first, because disabling cancels the rocking mid-swing and the next
-        // swing is relative to wherever it stopped.
         transform.eulerAngles = Vector3.zero;
         LeanTween.rotateAround(this.gameObject, Vector3.right, -10, 0.5f).setLoopPingPong();
     }

@@ -122,12 +122,10 @@ public class Letter : MonoBehaviour {
         colliderAS = GetComponent<AudioSource>();
 
         // The game object's name is folded to the current case and "letter" is removed, so it must
-        // be named like "letterA" or "a". In upper case ToUpper turns "letter" into "LETTER",
-        // which Replace does not match, so an upper-case object should be named by the bare
-        // letter.
+        // be named like "letterA" or "a".
         string name = (Word.CurrentCase == Word.CaseLower)
             ? this.name.ToLower().Replace("letter", string.Empty)
-            : this.name.ToUpper().Replace("letter", string.Empty);
+            : this.name.ToUpper().Replace("LETTER", string.Empty);
 
         // Letters with no entry in the table keep strokes null, get no arrow, and are completed
         // only by touching every point.
@@ -183,9 +181,8 @@ public class Letter : MonoBehaviour {
         complete = letterPoints.TrueForAll (p => p.IsTouched);
 
         if (Complete) {
-            // strokes is read here without a null check, so a completed letter missing from the
-            // table throws at this line.
-            Score = strokes.Score;
+            // A letter missing from the table has no order to miss, so it scores in full.
+            Score = (strokes != null) ? strokes.Score : 1;
             print("complete " + name + " score " + Score);
             // Reset(false) leaves the letter drawn in its finished state: the filled image is
             // shown, mask and line drawing are off and complete stays true.

@@ -14,12 +14,16 @@ public class TouchManager2D : MonoBehaviour {
                 if ((Input.GetTouch(0).phase == TouchPhase.Began) || Input.GetTouch(0).phase == TouchPhase.Moved){
                     checkTouch(Input.GetTouch(0).position);
                 }
+            } else {
+                lastCollider = null;
             }
 
 
         } else if (platform == RuntimePlatform.WindowsEditor){
             if (Input.GetMouseButton(0)){
                 checkTouch(Input.mousePosition);
+            } else {
+                lastCollider = null;
             }
         }
     }
@@ -30,7 +34,7 @@ public class TouchManager2D : MonoBehaviour {
         RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(v2), Camera.main.transform.forward);
 
         // Touched fires once for each collider entered, so holding still on a point does not send
-        // it again.
+        // it again; lifting and touching again sends it anew.
         if (hit.collider != null && lastCollider != hit.collider){
             hit.transform.gameObject.SendMessage("Touched", 0, SendMessageOptions.DontRequireReceiver);
         }

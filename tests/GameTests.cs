@@ -78,6 +78,14 @@ public class GameTests
         Assert.Equal("letter_correct", Game.GameSource.clip.name);
         Assert.Equal("sounds/letters/i", i.GetComponent<AudioSource>().clip.name);
         Assert.False(Letters()[1].Complete);
+
+        // A letter with no stroke table, such as q, completes once all its points are touched.
+        Host.AddResource("prefabs/letters/lower/Letterq", Resources.Load<GameObject>("prefabs/letters/lower/Letterc"));
+        Pick("q", "q");
+        Play.Device("press Word/q/Point3", "move Word/q/Point1", "move Word/q/Point2", "move Word/q/Point5", "move Word/q/Point4", "release");
+        Assert.True(Letters()[0].Complete);
+        Assert.Equal(1, Letters()[0].Score);
+        Assert.Equal("sounds/letters/q", Letters()[0].GetComponent<AudioSource>().clip.name);
     }
 
     [Fact]
