@@ -23,7 +23,7 @@ public class StrokePoints : List<int>{
             PointIndex = value;
             // The getter is read only so that it throws right away when the index is past the end
             // of the list.
-            int tester = TargetPoint;
+            _ = TargetPoint;
         }
     }
 

@@ -220,7 +220,7 @@ public class Word : MonoBehaviour
             });
             wordScore /= letters.Count;
             print("word complete "+CurrentWord+" total score "+wordScore);
-            float s = com.zenverio.SoundManager.playSound("word_correct", GameController.instance.GameSource, true, false, 1f, true, 1f);
+            com.zenverio.SoundManager.playSound("word_correct", GameController.instance.GameSource, true, false, 1f, true, 1f);
             // After 2 s plays one of two recordings at random, e.g. "sounds/words/and" or
             // "sounds/words/and2".
             StartCoroutine(com.zenverio.SoundManager.playSoundDelayed(2f, "sounds/words/" + CurrentWord + (UnityEngine.Random.value > 0.5 ? "" : "2"), wordAS, false, false, 1f, true));
