@@ -70,7 +70,7 @@ public class MainMenu : MonoBehaviour {
         StartCoroutine(RandomSplat());
 
         if (GameData.instance.CurrentWritingPaper != null){
-            global::BackgroundMenu.SetBackground(global::BackgroundMenu.GetItem(GameData.instance.CurrentWritingPaper), BackgroundImage);
+            BackgroundMenu.SetBackground(BackgroundMenu.GetItem(GameData.instance.CurrentWritingPaper), BackgroundImage);
         }
     }
 
