@@ -153,7 +153,7 @@ public class Letter : MonoBehaviour {
         if (strokeArrow == null){ return;}
         if (reset) { strokes.Reset(); }
         strokeArrow.gameObject.SetActive(true);
-        strokeArrow.GetComponent<RectTransform>().anchoredPosition = strokes.StrokePoints.CurrentLetter(letterPointDict).Pos;
+        strokeArrow.GetComponent<RectTransform>().anchoredPosition = strokes.StrokePoints.CurrentLetterPoint(letterPointDict).Pos;
         strokeArrow.transform.rotation = Quaternion.AngleAxis(strokes.StrokePoints.StrokeDirection2D(letterPointDict), Vector3.forward);
     }
 

@@ -112,17 +112,17 @@ public class StrokePoints : List<int>{
         }
     }
 
-    public LetterPoint CurrentLetter(Dictionary<string,LetterPoint> letterPointsDict){
+    public LetterPoint CurrentLetterPoint(Dictionary<string,LetterPoint> letterPointsDict){
         return letterPointsDict[CurrentPointName];
     }
 
-    public LetterPoint TargetLetter(Dictionary<string, LetterPoint> letterPointsDict)
+    public LetterPoint TargetLetterPoint(Dictionary<string, LetterPoint> letterPointsDict)
     {
         return letterPointsDict[TargetPointName];
     }
 
     public Vector3 StrokeDirection(Dictionary<string, LetterPoint> letterPointsDict){
-       return TargetLetter(letterPointsDict).transform.position - CurrentLetter(letterPointsDict).transform.position;
+       return TargetLetterPoint(letterPointsDict).transform.position - CurrentLetterPoint(letterPointsDict).transform.position;
     }
 
     public float StrokeDirection2D(Dictionary<string, LetterPoint> letterPointsDict){

@@ -27,7 +27,7 @@ public class Strokes : List<StrokePoints>{
             return false;
         }
         // The stroke moves forward only when the touched point is the expected current one.
-        if (touchedPoint.name == this.StrokePoints.CurrentLetter(letterPointsDict).name){
+        if (touchedPoint.name == this.StrokePoints.CurrentLetterPoint(letterPointsDict).name){
             this.StrokePoints.SetPointIndex++;
             if (this.StrokePoints.Complete){
                 CurrentIndex++;
