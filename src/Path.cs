@@ -121,7 +121,7 @@ public class Path : MonoBehaviour {
             {
                 content.GetComponent<RectTransform>().sizeDelta = new Vector2((highestWordIndex + 1) * buttonSpace + scaler.referenceResolution.x / 2, content.GetComponent<RectTransform>().sizeDelta.y);
             } else{
-                content.GetComponent<RectTransform>().sizeDelta = new Vector2(200 + scaler.referenceResolution.x, content.GetComponent<RectTransform>().sizeDelta.y);     
+                content.GetComponent<RectTransform>().sizeDelta = new Vector2(buttonSpace + scaler.referenceResolution.x, content.GetComponent<RectTransform>().sizeDelta.y);     
             }
         });
     }
